@@ -10,6 +10,7 @@ public struct CardParams
     public enum CardTypeEnum
     {
         Undefined,
+        All = Undefined,
         Rock,
         Paper,
         Scissors

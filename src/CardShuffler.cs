@@ -86,8 +86,8 @@ public class CardShuffler : MonoBehaviour
 	        
 	        for (int i = _cards.Count; i > 1; i--)
 	        {
-                // Range(0, i - 1) on ints excludes i - 1, so a card never swaps with itself.
-                int k = Random.Range(0, i - 1);
+                // Range(0, i) on ints picks from 0 to i - 1, so a card may keep its place.
+                int k = Random.Range(0, i);
                 var value = _cards[k];
                 _cards[k] = _cards[i - 1];
                 _cards[i - 1] = value;

@@ -174,12 +174,13 @@ public class MainDeck : MonoBehaviour {
 		// shuffle
 		var n = _cardParamsList.Count;
 		// Shuffles from the back. n steps down from the last index, and each step swaps entry n
-		// with an entry k picked from 0 to n-1, since Unity's integer Random.Range excludes its
-		// upper bound. With 336 entries, the first step swaps index 335 with one of 0..334. The
-		// loop ends once n reaches 1, and an empty or one-entry list is left unchanged.
+		// with an entry k picked from 0 to n, n included, so an entry may keep its place; the
+		// bound is n + 1 since Unity's integer Random.Range excludes its upper bound. With 336
+		// entries, the first step swaps index 335 with one of 0..335. The loop ends once n
+		// reaches 1, and an empty or one-entry list is left unchanged.
 		while (n > 1) {
 			n--;
-			var k = Random.Range(0, n);
+			var k = Random.Range(0, n + 1);
 			CardParams cardDescription = _cardParamsList[k];
 			_cardParamsList[k] = _cardParamsList[n];
 			_cardParamsList[n] = cardDescription;

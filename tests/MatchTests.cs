@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game;
-using Modifier = CardParams.CardModifierTypeEnum;
 using Type = CardParams.CardTypeEnum;
 
 public class MatchTests

@@ -17,8 +17,9 @@ public class MainUI : MonoBehaviour {
 	[SerializeField] private MouseInputHandler _homeButton;
 	
 	/// <summary>
-	/// Callbacks for the next main-button click; the click handler runs them and then clears the
-	/// field, so each registration fires at most once.
+	/// Callbacks for the next main-button click; the click handler clears the field and then runs
+	/// them, so each registration fires at most once and one made while they run waits for the
+	/// next click.
 	/// </summary>
 	private System.Action _mainButtonPressedDelegate;
 	
@@ -31,10 +32,11 @@ public class MainUI : MonoBehaviour {
 		Check.Null(_restartButton);
 		Check.Null(_homeButton);
 		_mainButtonInputHandler.MouseClickedEvent += delegate {
-			if (_mainButtonPressedDelegate != null) {
-				_mainButtonPressedDelegate();
-			}
+			System.Action pressed = _mainButtonPressedDelegate;
 			_mainButtonPressedDelegate = null;
+			if (pressed != null) {
+				pressed();
+			}
 		};
 		_restartButton.MouseClickedEvent += delegate {
 			Singleton<MainGameParts>.Instance._fadeInOut.FadeOut(delegate {

@@ -46,13 +46,14 @@ public class PlayerUI : MonoBehaviour {
         Check.Null(_bubbleInputHandler);
         Check.Null(_bubbleText);
 
-        // Each click runs every queued completion once, then clears the queue, so a later click
-        // fires nothing until WaitForBubbleButtonPressed is called again.
+        // Each click clears the queue, then runs every completion it held once, so a later click
+        // fires nothing until WaitForBubbleButtonPressed is called again, from a completion too.
         _bubbleInputHandler.MouseClickedEvent += delegate(GameObject obj) {
-            if (_bubbleButtonPressedDelegate != null) {
-                _bubbleButtonPressedDelegate();
-            }
+            Action pressed = _bubbleButtonPressedDelegate;
             _bubbleButtonPressedDelegate = null;
+            if (pressed != null) {
+                pressed();
+            }
         };
     }
 

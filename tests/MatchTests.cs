@@ -122,6 +122,24 @@ public class MatchTests
     }
 
     [Fact]
+    public void AWaitRegisteredWhileAClickRunsFiresOnTheNextClick()
+    {
+        var host = new Host();
+        host.Run("click StartButton");
+        int main = 0, bubble = 0;
+        var mainUI = Get<MainUI>("MainUI");
+        mainUI.WaitForMainButtonPressed(() => { main++; mainUI.WaitForMainButtonPressed(() => main++); });
+        var playerUI = Get<PlayerUI>("PlayerUI");
+        playerUI.WaitForBubbleButtonPressed(() => { bubble++; playerUI.WaitForBubbleButtonPressed(() => bubble++); });
+        host.Run("click MainButton");
+        host.Run("click MainButton");
+        host.Run("click PlayerBubble");
+        host.Run("click PlayerBubble");
+        Assert.Equal(2, bubble);
+        Assert.Equal(2, main);
+    }
+
+    [Fact]
     public void CardSoundsPlayOnceAFrameAndAgainAfterTheDelay()
     {
         var host = new Host();

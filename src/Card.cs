@@ -146,16 +146,16 @@ public class Card : MonoBehaviour
         // description. An Undefined type leaves the previous sprite.
         switch (_cardParams.CardType)
         {
-            case global::CardParams.CardTypeEnum.Paper:
-                _frontFaceRenderer.sprite = _cardParams.ModifierType == global::CardParams.CardModifierTypeEnum.None ? _paperCardSprite : _paperCardTextSprite;
+            case CardParams.CardTypeEnum.Paper:
+                _frontFaceRenderer.sprite = _cardParams.ModifierType == CardParams.CardModifierTypeEnum.None ? _paperCardSprite : _paperCardTextSprite;
 
                 break;
-            case global::CardParams.CardTypeEnum.Scissors:
-                _frontFaceRenderer.sprite = _cardParams.ModifierType == global::CardParams.CardModifierTypeEnum.None ? _scissorsCardSprite : _scissorsCardTextSprite;
+            case CardParams.CardTypeEnum.Scissors:
+                _frontFaceRenderer.sprite = _cardParams.ModifierType == CardParams.CardModifierTypeEnum.None ? _scissorsCardSprite : _scissorsCardTextSprite;
 
                 break;
-            case global::CardParams.CardTypeEnum.Rock:
-                _frontFaceRenderer.sprite = _cardParams.ModifierType == global::CardParams.CardModifierTypeEnum.None ? _rockCardSprite : _rockCardTextSprite;
+            case CardParams.CardTypeEnum.Rock:
+                _frontFaceRenderer.sprite = _cardParams.ModifierType == CardParams.CardModifierTypeEnum.None ? _rockCardSprite : _rockCardTextSprite;
 
                 break;
         }

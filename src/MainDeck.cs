@@ -233,7 +233,7 @@ public class MainDeck : MonoBehaviour {
 	/// that never entered the pile.
 	/// </summary>
 	public Card SpawnCard(CardParams cardParams) {
-		Card card = Instantiate(_cardPrefab, transform.position, Quaternion.Euler(0, 90, 180)) as Card;
+		Card card = Instantiate(_cardPrefab, transform.position, Quaternion.Euler(0, 90, 180));
 		card.InitWithParams(cardParams);
 		card.transform.parent = transform;
 		return card;

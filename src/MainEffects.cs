@@ -5,7 +5,8 @@ using UnityEngine;
 
 public class MainEffects : Singleton<MainEffects> {
 	
-	public FlyingCoinsManager _flyingCoinsManager; public FlyingMagicManager _flyingMagicManager;
+	public FlyingCoinsManager _flyingCoinsManager;
+	public FlyingMagicManager _flyingMagicManager;
 	
 	void Awake() {
 		Check.Null(_flyingCoinsManager);

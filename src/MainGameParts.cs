@@ -7,7 +7,13 @@ using UnityEngine;
 public class MainGameParts : Singleton<MainGameParts> {
 	
 	
-	public Camera _mainCamera; public PlayerUI _playerUI; public OpponentUI _opponentUI; public MainUI _mainUI; public Screenshake _screenshake; public CameraZoom _cameraZoom; public FadeInOut _fadeInOut;
+	public Camera _mainCamera;
+	public PlayerUI _playerUI;
+	public OpponentUI _opponentUI;
+	public MainUI _mainUI;
+	public Screenshake _screenshake;
+	public CameraZoom _cameraZoom;
+	public FadeInOut _fadeInOut;
 	
 	void Awake() {
 		Check.Null(_mainCamera);
